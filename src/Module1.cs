@@ -26,7 +26,7 @@ internal unsafe partial class Module1
   [FixedAddressValueType]
   internal static b.Progress progressPerAppDomain;
   [FixedAddressValueType]
-  internal static delegate*<void>* __onexitend_app_domain;
+  internal static void* __onexitend_app_domain;
   [FixedAddressValueType]
   internal static void* lockHandle;
   [FixedAddressValueType]
@@ -34,7 +34,7 @@ internal unsafe partial class Module1
   [FixedAddressValueType]
   internal static ulong __exit_list_size_app_domain;
   [FixedAddressValueType]
-  internal static delegate*<void>* __onexitbegin_app_domain;
+  internal static void* __onexitbegin_app_domain;
 
   [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall)]
   [SuppressUnmanagedCodeSecurity]
@@ -93,14 +93,17 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcp140.dll")]
   internal static extern void __ExceptionPtrDestroy(void* p0);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcrt.dll", EntryPoint = "free")]
   internal static extern void delete(void* p0, ulong p1);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcrt.dll", EntryPoint = "free")]
   internal static extern void delete(void* p0);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -117,10 +120,12 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcp140.dll")]
   internal static extern void __ExceptionPtrCopy(void* p0, void* p1);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcrt.dll", EntryPoint = "malloc")]
   internal static extern void* @new(ulong p0);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -129,6 +134,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcrt.dll")]
   internal static extern void* memmove(void* p0, void* p1, ulong p2);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -299,6 +305,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcrt.dll")]
   internal static extern int ungetc(int p0, _iobuf* p1);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -343,6 +350,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcrt.dll")]
   internal static extern int fgetc(_iobuf* p0);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -375,6 +383,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("KERNEL32.dll")]
   internal static extern uint GetEnvironmentVariableW(char* p0, char* p1, uint p2);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -387,6 +396,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("msvcrt.dll")]
   internal static extern int fputc(int p0, _iobuf* p1);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -427,6 +437,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("winspool.drv")]
   internal static extern int OpenPrinterW(char* p0, void** p1, _PRINTER_DEFAULTSW* p2);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -455,6 +466,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("winspool.drv")]
   internal static extern int EnumFormsW(void* p0, uint p1, byte* p2, uint p3, uint* p4, uint* p5);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -463,6 +475,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("winspool.drv")]
   internal static extern int DeleteFormW(void* p0, char* p1);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -483,6 +496,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("winspool.drv")]
   internal static extern int AddFormW(void* p0, uint p1, byte* p2);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -491,6 +505,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("winspool.drv")]
   internal static extern int ClosePrinter(void* p0);
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -507,6 +522,7 @@ internal unsafe partial class Module1
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
   [SuppressUnmanagedCodeSecurity]
+  [DllImport("ucrtbase.dll")]
   internal static extern void _cexit();
 
   [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
@@ -2063,7 +2079,7 @@ internal unsafe partial class Module1
   [return: MarshalAs(UnmanagedType.U1)]
   internal static bool GetInitializedFlag()
   {
-    return Module1.amf;
+    return Module1.initializedFlag != 0;
   }
 
   internal static void ResetInitializedFlag()

@@ -1,0 +1,178 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using Microsoft.Office.Interop.PowerPoint;
+using Xunit;
+using WdPaperSize = Microsoft.Office.Interop.Word.WdPaperSize;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public unsafe class ConvertTests : IDisposable
+{
+  private readonly string folder = Path.Combine(Path.GetTempPath(), "oc12-" + Guid.NewGuid().ToString("N"));
+
+  public ConvertTests()
+  {
+    Directory.CreateDirectory(folder);
+  }
+
+  public void Dispose()
+  {
+    Directory.Delete(folder, true);
+  }
+
+  private string Document(int lines)
+  {
+    string path = Path.Combine(folder, "input.txt");
+    var text = new string[lines];
+    for (int index = 0; index < lines; ++index)
+      text[index] = "page " + (index + 1);
+    File.WriteAllLines(path, text);
+    return path;
+  }
+
+  private int Convert(string input, int inputType, string output, int outputType, out float width, out float height)
+  {
+    float w = 0f, h = 0f;
+    bool scaleOpt = false, fitToOverrideSize = false;
+    int result;
+    fixed (char* inputFile = input)
+    fixed (char* outputFile = output)
+      result = Module1.ConvertOfficeFileEx(inputFile, (eFileTypes) inputType, outputFile, (eFileTypes) outputType, &w, &h, &scaleOpt, &fitToOverrideSize);
+    width = w;
+    height = h;
+    return result;
+  }
+
+  private static int PdfPages(string path)
+  {
+    return int.Parse(Regex.Match(File.ReadAllText(path), @"/Type /Pages .*/Count (\d+)").Groups[1].Value);
+  }
+
+  private static int PostScriptPages(string path)
+  {
+    string text = File.ReadAllText(path);
+    Assert.StartsWith("%!PS", text);
+    return Regex.Matches(text, "^%%Page: ", RegexOptions.Multiline).Count;
+  }
+
+  [Fact]
+  public void WordDocumentToPdfReportsItsPageSize()
+  {
+    string output = Path.Combine(folder, "out.pdf");
+    Assert.NotEqual(0, Convert(Document(3), 2, output, 1, out float width, out float height));
+    Assert.Equal(3, PdfPages(output));
+    Assert.Equal(612f, width);
+    Assert.Equal(792f, height);
+  }
+
+  [Fact]
+  public void WordDocumentPrintsToPostScript()
+  {
+    string output = Path.Combine(folder, "out.ps");
+    Assert.NotEqual(0, Convert(Document(2), 2, output, 0, out _, out _));
+    Assert.Equal(2, PostScriptPages(output));
+  }
+
+  [Fact]
+  public void ExcelWorkbookToPostScriptAndPdf()
+  {
+    string input = Document(4);
+    Assert.NotEqual(0, Convert(input, 3, Path.Combine(folder, "out.ps"), 0, out _, out _));
+    Assert.Equal(4, PostScriptPages(Path.Combine(folder, "out.ps")));
+    Assert.NotEqual(0, Convert(input, 3, Path.Combine(folder, "out.pdf"), 1, out _, out _));
+    Assert.Equal(4, PdfPages(Path.Combine(folder, "out.pdf")));
+  }
+
+  [Fact]
+  public void ExcelOutputInAMissingFolderFails()
+  {
+    string output = Path.Combine(folder, "missing") + "\\out.pdf";
+    Assert.Equal(0, Convert(Document(1), 3, output, 1, out _, out _));
+    Assert.False(File.Exists(output));
+  }
+
+  [Fact]
+  public void PowerPointPresentationReportsItsSlideSize()
+  {
+    string input = Document(5);
+    Assert.NotEqual(0, Convert(input, 4, Path.Combine(folder, "out.pdf"), 1, out float width, out float height));
+    Assert.Equal(5, PdfPages(Path.Combine(folder, "out.pdf")));
+    Assert.Equal(612f, width);
+    Assert.Equal(792f, height);
+    Assert.NotEqual(0, Convert(input, 4, Path.Combine(folder, "out.ps"), 0, out _, out _));
+    Assert.Equal(5, PostScriptPages(Path.Combine(folder, "out.ps")));
+  }
+
+  [Fact]
+  public void PublisherDocumentToPdfAndPostScript()
+  {
+    string input = Document(2);
+    Assert.NotEqual(0, Convert(input, 5, Path.Combine(folder, "out.pdf"), 1, out _, out _));
+    Assert.Equal(2, PdfPages(Path.Combine(folder, "out.pdf")));
+    Assert.NotEqual(0, Convert(input, 5, Path.Combine(folder, "out.ps"), 0, out _, out _));
+    Assert.Equal(2, PostScriptPages(Path.Combine(folder, "out.ps")));
+  }
+
+  [Theory]
+  [InlineData(1, 1)]
+  [InlineData(2, 4)]
+  public void UnsupportedPairWritesNothing(int inputType, int outputType)
+  {
+    string output = Path.Combine(folder, "out.pdf");
+    Assert.Equal(0, Convert(Document(1), inputType, output, outputType, out _, out _));
+    Assert.False(File.Exists(output));
+  }
+
+  [Fact]
+  public void MissingInputIsAFailedResult()
+  {
+    Assert.Equal(0, Convert(Path.Combine(folder, "missing.txt"), 2, Path.Combine(folder, "out.pdf"), 1, out _, out _));
+  }
+
+  [Fact]
+  public void SupportedPairsAreValidInputsToValidOutputs()
+  {
+    for (int input = -1; input <= 9; ++input)
+      for (int output = -1; output <= 3; ++output)
+        Assert.Equal(input >= 2 && input <= 7 && output >= 0 && output <= 1, Module1.isConversionSupported((eFileTypes) input, (eFileTypes) output));
+  }
+
+  [Fact]
+  public void PowerPointOptionsMapOntoRangeOrderAndOutput()
+  {
+    var opts = new PowerPointConvertOptions();
+    Assert.Equal(PpPrintRangeType.ppPrintAll, Module1.getRangeType(opts));
+    Assert.Equal(PpPrintHandoutOrder.ppPrintHandoutHorizontalFirst, Module1.getHandoutOrder(opts));
+    Assert.Equal(PpPrintOutputType.ppPrintOutputSlides, Module1.getPrintOutputType(opts));
+    opts.subject = PowerPointConvertSubject.PPCS_CurrentPage;
+    Assert.Equal(PpPrintRangeType.ppPrintCurrent, Module1.getRangeType(opts));
+    opts.subject = PowerPointConvertSubject.PPCS_Range;
+    Assert.Equal(PpPrintRangeType.ppPrintSlideRange, Module1.getRangeType(opts));
+    opts.order = PowerPointOrder.PPO_Vertical;
+    Assert.Equal(PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, Module1.getHandoutOrder(opts));
+    opts.slidesPerPage = 6;
+    Assert.Equal(PpPrintOutputType.ppPrintOutputSixSlideHandouts, Module1.getPrintOutputType(opts));
+    opts.slidesPerPage = 5;
+    Assert.Equal(PpPrintOutputType.ppPrintOutputSlides, Module1.getPrintOutputType(opts));
+    opts.style = PowerPointConvertStyle.PPcS_NotesPages;
+    Assert.Equal(PpPrintOutputType.ppPrintOutputNotesPages, Module1.getPrintOutputType(opts));
+    opts.style = (PowerPointConvertStyle) 9;
+    Assert.Equal(PpPrintOutputType.ppPrintOutputBuildSlides, Module1.getPrintOutputType(opts));
+  }
+
+  [Fact]
+  public void SlideAndPaperSizes()
+  {
+    float width, height;
+    Module1.GetSlideSize(PpSlideSizeType.ppSlideSizeA4Paper, &width, &height);
+    Assert.Equal((595f, 842f), (width, height));
+    Module1.GetSlideSize((PpSlideSizeType) 1, &width, &height);
+    Assert.Equal((-1f, -1f), (width, height));
+    Module1.GetSlideSize(PpSlideSizeType.ppSlideSizeA4Paper, &width, null);
+    Assert.Equal(-1f, width);
+    Assert.Equal(eWinPageSizes.Letter, Module1.ToWinPageSize(WdPaperSize.wdPaperLetter));
+    Assert.Equal(eWinPageSizes.Custom, Module1.ToWinPageSize(WdPaperSize.wdPaperCustom));
+    Assert.Equal(eWinPageSizes.None, Module1.ToWinPageSize((WdPaperSize) 99));
+  }
+}
