@@ -40,7 +40,7 @@ internal unsafe partial class Module1
   [return: MarshalAs(UnmanagedType.U1)]
   internal static bool bag(ConvertHelper* self, int width, int height)
   {
-    return Module1.bae(self, width, height, (string) null);
+    return Module1.EnsurePageSize(self, width, height, (string) null);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]

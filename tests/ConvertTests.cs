@@ -44,44 +44,43 @@ public unsafe class ConvertTests : IDisposable
     return result;
   }
 
-  private static int PdfPages(string path)
+  // Converts a document of that many pages to PostScript and to PDF; returns the size reported.
+  private (float, float) ConvertsToBoth(int inputType, int pages)
   {
-    return int.Parse(Regex.Match(File.ReadAllText(path), @"/Type /Pages .*/Count (\d+)").Groups[1].Value);
-  }
-
-  private static int PostScriptPages(string path)
-  {
-    string text = File.ReadAllText(path);
+    string input = Document(pages);
+    string ps = Path.Combine(folder, "out.ps");
+    string pdf = Path.Combine(folder, "out.pdf");
+    Assert.NotEqual(0, Convert(input, inputType, ps, 0, out _, out _));
+    string text = File.ReadAllText(ps);
     Assert.StartsWith("%!PS", text);
-    return Regex.Matches(text, "^%%Page: ", RegexOptions.Multiline).Count;
+    Assert.Equal(pages, Regex.Matches(text, "^%%Page: ", RegexOptions.Multiline).Count);
+    Assert.NotEqual(0, Convert(input, inputType, pdf, 1, out float width, out float height));
+    Assert.Equal(pages.ToString(), Regex.Match(File.ReadAllText(pdf), @"/Type /Pages .*/Count (\d+)").Groups[1].Value);
+    return (width, height);
   }
 
   [Fact]
-  public void WordDocumentToPdfReportsItsPageSize()
+  public void WordDocumentConvertsAndReportsItsPageSize()
   {
-    string output = Path.Combine(folder, "out.pdf");
-    Assert.NotEqual(0, Convert(Document(3), 2, output, 1, out float width, out float height));
-    Assert.Equal(3, PdfPages(output));
-    Assert.Equal(612f, width);
-    Assert.Equal(792f, height);
+    Assert.Equal((612f, 792f), ConvertsToBoth(2, 3));
   }
 
   [Fact]
-  public void WordDocumentPrintsToPostScript()
+  public void ExcelWorkbookConverts()
   {
-    string output = Path.Combine(folder, "out.ps");
-    Assert.NotEqual(0, Convert(Document(2), 2, output, 0, out _, out _));
-    Assert.Equal(2, PostScriptPages(output));
+    ConvertsToBoth(3, 4);
   }
 
   [Fact]
-  public void ExcelWorkbookToPostScriptAndPdf()
+  public void PowerPointPresentationConvertsAndReportsItsSlideSize()
   {
-    string input = Document(4);
-    Assert.NotEqual(0, Convert(input, 3, Path.Combine(folder, "out.ps"), 0, out _, out _));
-    Assert.Equal(4, PostScriptPages(Path.Combine(folder, "out.ps")));
-    Assert.NotEqual(0, Convert(input, 3, Path.Combine(folder, "out.pdf"), 1, out _, out _));
-    Assert.Equal(4, PdfPages(Path.Combine(folder, "out.pdf")));
+    Assert.Equal((612f, 792f), ConvertsToBoth(4, 5));
+  }
+
+  [Fact]
+  public void PublisherDocumentConverts()
+  {
+    ConvertsToBoth(5, 2);
   }
 
   [Fact]
@@ -90,28 +89,6 @@ public unsafe class ConvertTests : IDisposable
     string output = Path.Combine(folder, "missing") + "\\out.pdf";
     Assert.Equal(0, Convert(Document(1), 3, output, 1, out _, out _));
     Assert.False(File.Exists(output));
-  }
-
-  [Fact]
-  public void PowerPointPresentationReportsItsSlideSize()
-  {
-    string input = Document(5);
-    Assert.NotEqual(0, Convert(input, 4, Path.Combine(folder, "out.pdf"), 1, out float width, out float height));
-    Assert.Equal(5, PdfPages(Path.Combine(folder, "out.pdf")));
-    Assert.Equal(612f, width);
-    Assert.Equal(792f, height);
-    Assert.NotEqual(0, Convert(input, 4, Path.Combine(folder, "out.ps"), 0, out _, out _));
-    Assert.Equal(5, PostScriptPages(Path.Combine(folder, "out.ps")));
-  }
-
-  [Fact]
-  public void PublisherDocumentToPdfAndPostScript()
-  {
-    string input = Document(2);
-    Assert.NotEqual(0, Convert(input, 5, Path.Combine(folder, "out.pdf"), 1, out _, out _));
-    Assert.Equal(2, PdfPages(Path.Combine(folder, "out.pdf")));
-    Assert.NotEqual(0, Convert(input, 5, Path.Combine(folder, "out.ps"), 0, out _, out _));
-    Assert.Equal(2, PostScriptPages(Path.Combine(folder, "out.ps")));
   }
 
   [Theory]
