@@ -44,8 +44,9 @@ public unsafe class ConvertTests : IDisposable
     return result;
   }
 
-  // Converts a document of that many pages to PostScript and to PDF; returns the size reported.
-  private (float, float) ConvertsToBoth(int inputType, int pages)
+  // Converts a document of that many pages to PostScript and to PDF in its application; returns
+  // the size reported.
+  private (float, float) ConvertsToBoth(int inputType, string application, int pages)
   {
     string input = Document(pages);
     string ps = Path.Combine(folder, "out.ps");
@@ -53,6 +54,7 @@ public unsafe class ConvertTests : IDisposable
     Assert.NotEqual(0, Convert(input, inputType, ps, 0, out _, out _));
     string text = File.ReadAllText(ps);
     Assert.StartsWith("%!PS", text);
+    Assert.Contains("%%Creator: " + application + "\n", text);
     Assert.Equal(pages, Regex.Matches(text, "^%%Page: ", RegexOptions.Multiline).Count);
     Assert.NotEqual(0, Convert(input, inputType, pdf, 1, out float width, out float height));
     Assert.Equal(pages.ToString(), Regex.Match(File.ReadAllText(pdf), @"/Type /Pages .*/Count (\d+)").Groups[1].Value);
@@ -62,25 +64,25 @@ public unsafe class ConvertTests : IDisposable
   [Fact]
   public void WordDocumentConvertsAndReportsItsPageSize()
   {
-    Assert.Equal((612f, 792f), ConvertsToBoth(2, 3));
+    Assert.Equal((612f, 792f), ConvertsToBoth(2, "Word", 3));
   }
 
   [Fact]
   public void ExcelWorkbookConverts()
   {
-    ConvertsToBoth(3, 4);
+    ConvertsToBoth(3, "Excel", 4);
   }
 
   [Fact]
   public void PowerPointPresentationConvertsAndReportsItsSlideSize()
   {
-    Assert.Equal((612f, 792f), ConvertsToBoth(4, 5));
+    Assert.Equal((612f, 792f), ConvertsToBoth(4, "PowerPoint", 5));
   }
 
   [Fact]
   public void PublisherDocumentConverts()
   {
-    ConvertsToBoth(5, 2);
+    ConvertsToBoth(5, "Publisher", 2);
   }
 
   [Fact]

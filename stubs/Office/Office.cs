@@ -3,7 +3,7 @@
 // document is a text file with one page (slide, sheet page) per line; opening a missing file
 // throws COMException; page setup and slide size are Letter; the fixed-format export writes a
 // small valid PDF with one page per page; printing to a file writes a PostScript file with one
-// page per page that names the active printer.
+// page per page that names the application and the active printer.
 using System;
 using System.Globalization;
 using System.IO;
@@ -21,9 +21,11 @@ namespace Microsoft.Office.Interop
   {
     internal const string DefaultPrinter = "Default Printer";
     internal readonly string[] Pages;
+    private readonly string application;
 
-    internal StandInDocument(string path)
+    internal StandInDocument(string path, string application)
     {
+      this.application = application;
       if (!File.Exists(path))
         throw new COMException("The file could not be opened: " + path, unchecked((int) 0x800A03EC));
       Pages = File.ReadAllLines(path);
@@ -59,7 +61,7 @@ namespace Microsoft.Office.Interop
 
     internal void WritePostScript(string path, string printer)
     {
-      var ps = new StringBuilder("%!PS-Adobe-3.0\n");
+      var ps = new StringBuilder("%!PS-Adobe-3.0\n%%Creator: ").Append(application).Append('\n');
       ps.Append("%%Printer: ").Append(printer).Append("\n%%Pages: ").Append(Pages.Length).Append("\n%%EndComments\n");
       for (int index = 0; index < Pages.Length; ++index)
       {
@@ -112,7 +114,7 @@ namespace Microsoft.Office.Interop.Word
 
     public Document Open(object FileName, object ConfirmConversions = null, object ReadOnly = null)
     {
-      return new Document(application, new StandInDocument((string) FileName));
+      return new Document(application, new StandInDocument((string) FileName, "Word"));
     }
   }
 
@@ -173,7 +175,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public Workbook Open(string Filename)
     {
-      var workbook = new Workbook(application, new StandInDocument(Filename));
+      var workbook = new Workbook(application, new StandInDocument(Filename, "Excel"));
       application.ActiveWorkbook = workbook;
       return workbook;
     }
@@ -247,7 +249,7 @@ namespace Microsoft.Office.Interop.PowerPoint
   {
     public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
     {
-      return new Presentation(new StandInDocument(FileName));
+      return new Presentation(new StandInDocument(FileName, "PowerPoint"));
     }
   }
 
@@ -311,7 +313,7 @@ namespace Microsoft.Office.Interop.Publisher
   {
     public Document Open(string Filename, bool ReadOnly, bool AddToRecentFiles, PbSaveOptions SaveChanges)
     {
-      return new DocumentClass(new StandInDocument(Filename));
+      return new DocumentClass(new StandInDocument(Filename, "Publisher"));
     }
   }
 
