@@ -1349,34 +1349,42 @@ internal unsafe partial class Module1
     object Missing = Type.Missing;
     Microsoft.Office.Interop.Publisher.Application applicationClass = new Microsoft.Office.Interop.Publisher.ApplicationClass();
     Microsoft.Office.Interop.Publisher.Document document = (Microsoft.Office.Interop.Publisher.Document) null;
-    if (applicationClass != null)
-      document = ((Microsoft.Office.Interop.Publisher._Application) applicationClass).Open(inputPath, true, false, Microsoft.Office.Interop.Publisher.PbSaveOptions.pbDoNotSaveChanges);
-    if (document != null)
+    try
     {
-      string OutputFile = outputPath;
-      int count = ((Microsoft.Office.Interop.Publisher._Document) document).Pages.Count;
-      string name = ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter;
-      // The Fiery printer is switched in only for the conversion. Line 1327 puts the previous
-      // printer back, but only when both names were known.
-      string ACivePrinter = Module1.FindVuePrinter();
-      if (ACivePrinter != (string) null)
-        ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = ACivePrinter;
-      // Target 1 selects PDF export; every other value prints to the output file, and the result
-      // reports 0 for that case. When the document fails to open, nothing is written and 0 is
-      // returned.
-      if (Target == (eFileTypes) 1)
+      if (applicationClass != null)
+        document = ((Microsoft.Office.Interop.Publisher._Application) applicationClass).Open(inputPath, true, false, Microsoft.Office.Interop.Publisher.PbSaveOptions.pbDoNotSaveChanges);
+      if (document != null)
       {
-        ((Microsoft.Office.Interop.Publisher._Document) document).ExportAsFixedFormat(Microsoft.Office.Interop.Publisher.PbFixedFormatType.pbFixedFormatTypePDF, OutputFile, Microsoft.Office.Interop.Publisher.PbFixedFormatIntent.pbIntentStandard, true, 600, 700, 300, 301, 1, count, 1, false, default(Microsoft.Office.Interop.Publisher.PbPrintStyle), true, true, false, Missing);
-        result = (eFileTypes) 1;
+        string OutputFile = outputPath;
+        int count = ((Microsoft.Office.Interop.Publisher._Document) document).Pages.Count;
+        string name = ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter;
+        // The Fiery printer is switched in only for the conversion. Line 1327 puts the previous
+        // printer back, but only when both names were known.
+        string ACivePrinter = Module1.FindVuePrinter();
+        if (ACivePrinter != (string) null)
+          ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = ACivePrinter;
+        // Target 1 selects PDF export; every other value prints to the output file, and the result
+        // reports 0 for that case. When the document fails to open, nothing is written and 0 is
+        // returned.
+        if (Target == (eFileTypes) 1)
+        {
+          ((Microsoft.Office.Interop.Publisher._Document) document).ExportAsFixedFormat(Microsoft.Office.Interop.Publisher.PbFixedFormatType.pbFixedFormatTypePDF, OutputFile, Microsoft.Office.Interop.Publisher.PbFixedFormatIntent.pbIntentStandard, true, 600, 700, 300, 301, 1, count, 1, false, default(Microsoft.Office.Interop.Publisher.PbPrintStyle), true, true, false, Missing);
+          result = (eFileTypes) 1;
+        }
+        else
+        {
+          ((Microsoft.Office.Interop.Publisher._Document) document).PrintOut(1, count, OutputFile, 1, false);
+          result = 0;
+        }
+        if (ACivePrinter != (string) null && name != (string) null)
+          ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = name;
       }
-      else
-      {
-        ((Microsoft.Office.Interop.Publisher._Document) document).PrintOut(1, count, OutputFile, 1, false);
-        result = 0;
-      }
-      if (ACivePrinter != (string) null && name != (string) null)
-        ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = name;
-      ((Microsoft.Office.Interop.Publisher._Document) document).Close();
+    }
+    finally
+    {
+      if (document != null)
+        ((Microsoft.Office.Interop.Publisher._Document) document).Close();
+      ((Microsoft.Office.Interop.Publisher._Application) applicationClass).Quit();
     }
     return result;
   }
@@ -1504,7 +1512,7 @@ internal unsafe partial class Module1
         *height = 842f;
         break;
       case PpSlideSizeType.ppSlideSizeLedgerPaper:
-        *width = 972f;
+        *width = 792f;
         *height = 1224f;
         break;
       case PpSlideSizeType.ppSlideSizeA3Paper:

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.PowerPoint;
 using Xunit;
+using ApplicationClass = Microsoft.Office.Interop.Publisher.ApplicationClass;
 using WdPaperSize = Microsoft.Office.Interop.Word.WdPaperSize;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -82,7 +83,13 @@ public unsafe class ConvertTests : IDisposable
   [Fact]
   public void PublisherDocumentConverts()
   {
+    int running = ApplicationClass.Running, open = ApplicationClass.OpenDocuments;
     ConvertsToBoth(5, "Publisher", 2);
+    Assert.Equal((running, open), (ApplicationClass.Running, ApplicationClass.OpenDocuments));
+    // A print that fails still closes the document, and an open that fails still quits Publisher.
+    Assert.Equal(0, Convert(Document(1), 5, Path.Combine(folder, "missing", "out.ps"), 0, out _, out _));
+    Assert.Equal(0, Convert(Path.Combine(folder, "missing.pub"), 5, Path.Combine(folder, "out.pdf"), 1, out _, out _));
+    Assert.Equal((running, open), (ApplicationClass.Running, ApplicationClass.OpenDocuments));
   }
 
   [Fact]
@@ -146,6 +153,8 @@ public unsafe class ConvertTests : IDisposable
     float width, height;
     Module1.GetSlideSize(PpSlideSizeType.ppSlideSizeA4Paper, &width, &height);
     Assert.Equal((595f, 842f), (width, height));
+    Module1.GetSlideSize(PpSlideSizeType.ppSlideSizeLedgerPaper, &width, &height);
+    Assert.Equal((792f, 1224f), (width, height));
     Module1.GetSlideSize((PpSlideSizeType) 1, &width, &height);
     Assert.Equal((-1f, -1f), (width, height));
     Module1.GetSlideSize(PpSlideSizeType.ppSlideSizeA4Paper, &width, null);

@@ -305,16 +305,28 @@ namespace Microsoft.Office.Interop.Publisher
   public interface _Application
   {
     Document Open(string Filename, bool ReadOnly, bool AddToRecentFiles, PbSaveOptions SaveChanges);
+    void Quit();
   }
 
   public interface Application : _Application { }
 
   public class ApplicationClass : Application
   {
+    // How many applications run (started, not quit) and documents are open (not closed), as a
+    // test would see Publisher's processes and windows.
+    public static int Running { get; private set; }
+    public static int OpenDocuments { get; internal set; }
+
+    public ApplicationClass() { ++Running; }
+
     public Document Open(string Filename, bool ReadOnly, bool AddToRecentFiles, PbSaveOptions SaveChanges)
     {
-      return new DocumentClass(new StandInDocument(Filename, "Publisher"));
+      var document = new DocumentClass(new StandInDocument(Filename, "Publisher"));
+      ++OpenDocuments;
+      return document;
     }
+
+    public void Quit() { --Running; }
   }
 
   public interface Pages
@@ -352,6 +364,6 @@ namespace Microsoft.Office.Interop.Publisher
       content.WritePostScript(PrintToFile, ActivePrinter);
     }
 
-    public void Close() { }
+    public void Close() { --ApplicationClass.OpenDocuments; }
   }
 }
