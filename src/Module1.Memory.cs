@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 // progress object's destructor and the array destructor.
 internal unsafe partial class Module1
 {
-  internal static void* avk(ulong _Bytes)
+  internal static void* AllocateLargeBlock(ulong _Bytes)
   {
     // A large block is aligned to 32 bytes. The block that new gave is kept in the 8 bytes just
     // before the aligned start, and 39 more bytes leave room for both. A size that wraps around
@@ -21,9 +21,10 @@ internal unsafe partial class Module1
     return (void*) alignedPtr;
   }
 
-  internal static void auk(void* _Ptr, ulong _Bytes)
+  internal static void DeallocateBytes(void* _Ptr, ulong _Bytes)
   {
-    // Blocks of 4096 bytes and more came from avk: the block to free is the one stored before them.
+    // Blocks of 4096 bytes and more came from AllocateLargeBlock: the block to free is the one
+    // stored before them.
     if (_Bytes >= 4096UL)
     {
       _Bytes += 39UL;
@@ -32,7 +33,7 @@ internal unsafe partial class Module1
     Module1.delete(_Ptr, _Bytes);
   }
 
-  internal static void awa(ConverterProgress* self)
+  internal static void ConverterProgressDestroy(ConverterProgress* self)
   {
     // The first byte is the active flag that IsProgressActive reads: the progress ends.
     *(byte*) self = (byte) 0;

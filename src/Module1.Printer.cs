@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 internal unsafe partial class Module1
 {
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool bah(ConvertHelper* self, string PrinterName)
+  internal static bool OpenPrinterHandle(ConvertHelper* self, string PrinterName)
   {
     void* handle;
     if (string.IsNullOrEmpty(PrinterName))
@@ -21,7 +21,7 @@ internal unsafe partial class Module1
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool baf(ConvertHelper* self)
+  internal static bool ReadPrinterForms(ConvertHelper* self)
   {
     uint needed = 0;
     uint count = 0;
@@ -38,13 +38,13 @@ internal unsafe partial class Module1
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool bag(ConvertHelper* self, int width, int height)
+  internal static bool SetPaperSize(ConvertHelper* self, int width, int height)
   {
     return Module1.EnsurePageSize(self, width, height, (string) null);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool bae(ConvertHelper* self, int pageWidth, int pageHeight, string Name)
+  internal static bool EnsureForm(ConvertHelper* self, int pageWidth, int pageHeight, string Name)
   {
     // The page is in points and a form in thousandths of a millimetre; sizes within a millimetre
     // of each other are the same paper.
@@ -74,7 +74,7 @@ internal unsafe partial class Module1
     return true;
   }
 
-  internal static void bak(ConvertHelper* self)
+  internal static void ConvertHelperDestroy(ConvertHelper* self)
   {
     // The forms that the helper added go, then their names, its storage and the printer.
     for (char** name = *(char***) ((byte*) self + 32); name != *(char***) ((byte*) self + 40); ++name)
@@ -87,22 +87,22 @@ internal unsafe partial class Module1
     Module1.ClosePrinterHandle(self);
   }
 
-  internal static void bbl(std.iz* self, VUEPageDims* _Val)
+  internal static void PageDimsEmplaceBack(std.iz* self, VUEPageDims* _Val)
   {
     Module1.VectorPushBack((long*) self, *(long*) _Val);
   }
 
-  internal static void bcd(std.iz* self)
+  internal static void PageDimsTidy(std.iz* self)
   {
     Module1.VectorDestroy((long*) self);
   }
 
-  internal static void bbt(std.lu* self, char** _Val)
+  internal static void StringPtrsEmplaceBack(std.lu* self, char** _Val)
   {
     Module1.VectorPushBack((long*) self, *(long*) _Val);
   }
 
-  internal static void bcu(std.lu* self)
+  internal static void StringPtrsTidy(std.lu* self)
   {
     Module1.VectorDestroy((long*) self);
   }
@@ -132,13 +132,13 @@ internal unsafe partial class Module1
   internal static void VectorDestroy(long* vector)
   {
     if (*vector != 0L)
-      Module1.auk((void*) *vector, (ulong) (vector[2] - *vector));
+      Module1.DeallocateBytes((void*) *vector, (ulong) (vector[2] - *vector));
     *vector = 0L;
     vector[1] = 0L;
     vector[2] = 0L;
   }
 
-  internal static VUEPageDims* bfa(
+  internal static VUEPageDims* PageDimsUninitializedMoveRange(
     VUEPageDims* _First,
     VUEPageDims* _Last,
     VUEPageDims* _Dest,

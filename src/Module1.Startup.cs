@@ -45,30 +45,30 @@ internal unsafe partial class Module1
   // This module has a per-process part (the process exit list and the facet cleanup) and a
   // native part (the C runtime).
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool bfr()
+  internal static bool HasPerProcessPart()
   {
     return true;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool bfs()
+  internal static bool HasNativePart()
   {
     return true;
   }
 
-  internal static void bfv()
+  internal static void RunDefaultDomainCallback()
   {
     // The callback does no work, so it runs in the domain that asks for it.
     Module1.DefaultDomainCallback((void*) null);
   }
 
-  internal static void bgj(b.LanguageSupport* self)
+  internal static void InitializeStages(b.LanguageSupport* self)
   {
     if (!AppDomain.CurrentDomain.IsDefaultAppDomain() && Module1.IsInitializationNeeded())
       Module1.InitializeDefaultAppDomain(self);
     // Each stage runs once; its message names it while it runs.
     Module1.SetGcRootString((mo*) self, "The module failed to load while starting its C runtime.\n");
-    if (Module1.bfs() && Module1.progressNative == b.Progress.NotStarted)
+    if (Module1.HasNativePart() && Module1.progressNative == b.Progress.NotStarted)
     {
       Module1.progressNative = b.Progress.Started;
       if (Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
@@ -80,7 +80,7 @@ internal unsafe partial class Module1
       Module1.progressNative = b.Progress.Finished;
     }
     Module1.SetGcRootString((mo*) self, "The module failed to load while setting up its process exit list.\n");
-    if (Module1.bfr() && Module1.progressPerProcess == b.Progress.NotStarted)
+    if (Module1.HasPerProcessPart() && Module1.progressPerProcess == b.Progress.NotStarted)
     {
       Module1.progressPerProcess = b.Progress.Started;
       Module1._initatexit_m();
@@ -99,7 +99,7 @@ internal unsafe partial class Module1
     Module1.InitializeUninitializer(self);
   }
 
-  internal static void bgm()
+  internal static void UninitializeProcess()
   {
     Module1.ExitCallback((void*) null);
   }
@@ -165,24 +165,24 @@ internal unsafe partial class Module1
     Module1.ReleaseLock();
   }
 
-  internal static void bhc()
+  internal static void TidyFacetsAtExit()
   {
     std._Fac_tidy_reg_t facTidyRegT;
     Module1.TidyFacets(&facTidyRegT);
   }
 
-  internal static void bgy(std._Fac_node* self)
+  internal static void FacetNodeDestroy(std._Fac_node* self)
   {
     // A node is the next node and its facet, which goes with it.
     Module1.delete(*(void**) ((byte*) self + 8));
   }
 
-  internal static void bhg(object value)
+  internal static void StoreLockObject(object value)
   {
     Module1.lockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
   }
 
-  internal static object bhh()
+  internal static object GetLockObject()
   {
     ValueType lockHandle = Module1.GetLockHandle();
     if (lockHandle == null)
@@ -190,7 +190,7 @@ internal unsafe partial class Module1
     return ((GCHandle) lockHandle).Target;
   }
 
-  internal static void bhi()
+  internal static void FreeLockObject()
   {
     ValueType lockHandle = Module1.GetLockHandle();
     if (lockHandle == null)

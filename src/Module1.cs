@@ -707,10 +707,10 @@ internal unsafe partial class Module1
   internal static sbyte* AllocateNarrow(std.er* self, ulong _Count)
   {
     void* llPtr;
-    // Requests of 4096 bytes or more go to avk and smaller ones to the plain new. Zero gives null
-    // without allocating, so a zero-count free must be safe with null.
+    // Requests of 4096 bytes or more go to AllocateLargeBlock and smaller ones to the plain new.
+    // Zero gives null without allocating, so a zero-count free must be safe with null.
     if (_Count >= 4096UL)
-      llPtr = avk(_Count);
+      llPtr = AllocateLargeBlock(_Count);
     else if (_Count != 0UL)
       llPtr = @new(_Count);
     else
@@ -720,7 +720,7 @@ internal unsafe partial class Module1
 
   internal static void DeallocateNarrow(std.er* self, sbyte* _Ptr, ulong _Count)
   {
-    auk((void*) _Ptr, _Count);
+    DeallocateBytes((void*) _Ptr, _Count);
   }
 
   internal static std.em* ListIteratorConstruct(std.em* self, std.eu* _Pnode, std.ev* _Plist)
@@ -781,8 +781,8 @@ internal unsafe partial class Module1
   internal static void DeallocateWide(std.ez* self, char* _Ptr, ulong _Count)
   {
     // The byte count has to match the one used to allocate, that is, 2 bytes per wide char.
-    // Otherwise the large-block path in auk sees a different size.
-    auk((void*) _Ptr, _Count * 2UL);
+    // Otherwise the large-block path in DeallocateBytes sees a different size.
+    DeallocateBytes((void*) _Ptr, _Count * 2UL);
   }
 
   internal static void AssignWideChar(char* _Left, char* _Right)
@@ -867,7 +867,7 @@ internal unsafe partial class Module1
   internal static void* AllocateBytesChecked(ulong _Bytes)
   {
     if (_Bytes >= 4096UL)
-      return avk(_Bytes);
+      return AllocateLargeBlock(_Bytes);
     if (_Bytes != 0UL)
       return @new(_Bytes);
     return (void*) null;
@@ -887,9 +887,9 @@ internal unsafe partial class Module1
   {
     ulong num = _Count * 2UL;
     void* voidPtr;
-    // A count above 2^63 - 1 would overflow when doubled, so ulong.MaxValue is passed to avk
-    // instead. Otherwise, e.g. 3000 wide chars = 6000 bytes goes to avk and 100 chars = 200 bytes
-    // goes to new.
+    // A count above 2^63 - 1 would overflow when doubled, so ulong.MaxValue is passed to
+    // AllocateLargeBlock instead. Otherwise, e.g. 3000 wide chars = 6000 bytes goes to
+    // AllocateLargeBlock and 100 chars = 200 bytes goes to new.
     if (9223372036854775807UL >= _Count && num < 4096UL)
     {
       if (num != 0UL)
@@ -898,9 +898,9 @@ internal unsafe partial class Module1
         voidPtr = (void*) null;
     }
     else if (9223372036854775807UL < _Count)
-      voidPtr = avk(ulong.MaxValue);
+      voidPtr = AllocateLargeBlock(ulong.MaxValue);
     else
-      voidPtr = avk(num);
+      voidPtr = AllocateLargeBlock(num);
     return (char*) voidPtr;
   }
 
@@ -996,7 +996,7 @@ internal unsafe partial class Module1
 
   internal static void DeallocateNodes(std.fj* self, std.eu* _Ptr, ulong _Count)
   {
-    auk((void*) _Ptr, _Count * 48UL);
+    DeallocateBytes((void*) _Ptr, _Count * 48UL);
   }
 
   internal static std.fj* GetNodeAllocatorConst(std.ew* self)
@@ -1024,9 +1024,9 @@ internal unsafe partial class Module1
         voidPtr = (void*) null;
     }
     else if (384307168202282325UL < _Count)
-      voidPtr = avk(ulong.MaxValue);
+      voidPtr = AllocateLargeBlock(ulong.MaxValue);
     else
-      voidPtr = avk(num);
+      voidPtr = AllocateLargeBlock(num);
     return (std.eu*) voidPtr;
   }
 
@@ -1139,7 +1139,7 @@ internal unsafe partial class Module1
 
   internal static void* DeleteConverterProgress(ConverterProgress* self, uint flags)
   {
-    awa(self);
+    ConverterProgressDestroy(self);
     // The sized delete must match the 72-byte object size.
     if (((int) flags & 1) != 0)
       delete((void*) self, 72UL);
@@ -1551,22 +1551,23 @@ internal unsafe partial class Module1
     int height)
   {
     bool flag = false;
-    // The steps run in order and stop at the first failure: bah is given the printer name, then
-    // baf runs, and only when both succeed does bag get the size. Otherwise the result is false.
-    if (Module1.bah(self, PrinterName) && Module1.baf(self))
-      flag = Module1.bag(self, width, height);
+    // The steps run in order and stop at the first failure: OpenPrinterHandle is given the printer
+    // name, then ReadPrinterForms runs, and only when both succeed does SetPaperSize get the size.
+    // Otherwise the result is false.
+    if (Module1.OpenPrinterHandle(self, PrinterName) && Module1.ReadPrinterForms(self))
+      flag = Module1.SetPaperSize(self, width, height);
     return flag;
   }
 
   internal static void EnsurePageSize(ConvertHelper* self, int pageWidth, int pageHeight)
   {
-    Module1.bae(self, pageWidth, pageHeight, (string) null);
+    Module1.EnsureForm(self, pageWidth, pageHeight, (string) null);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
   internal static bool EnsurePageSize(ConvertHelper* self, int pageWidth, int pageHeight, string Name)
   {
-    return Module1.bae(self, pageWidth, pageHeight, Name);
+    return Module1.EnsureForm(self, pageWidth, pageHeight, Name);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -1591,7 +1592,7 @@ internal unsafe partial class Module1
 
   internal static void* DeleteConvertHelper(ConvertHelper* self, uint flags)
   {
-    Module1.bak(self);
+    Module1.ConvertHelperDestroy(self);
     if (((int) flags & 1) != 0)
       Module1.delete((void*) self, 72UL);
     return (void*) self;
@@ -1616,12 +1617,12 @@ internal unsafe partial class Module1
 
   internal static void PageDimsPushBack(std.iz* self, VUEPageDims* _Val)
   {
-    Module1.bbl(self, _Val);
+    Module1.PageDimsEmplaceBack(self, _Val);
   }
 
   internal static void PageDimsDestroy(std.iz* self)
   {
-    Module1.bcd(self);
+    Module1.PageDimsTidy(self);
   }
 
   internal static char** StringPtrIteratorDereference(std.lt* self)
@@ -1637,12 +1638,12 @@ internal unsafe partial class Module1
 
   internal static void StringPtrsPushBack(std.lu* self, char** _Val)
   {
-    Module1.bbt(self, _Val);
+    Module1.StringPtrsEmplaceBack(self, _Val);
   }
 
   internal static void StringPtrsDestroy(std.lu* self)
   {
-    Module1.bcu(self);
+    Module1.StringPtrsTidy(self);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -1685,7 +1686,7 @@ internal unsafe partial class Module1
 
   internal static void PageDimsUninitializedMove(std.iz* self, VUEPageDims* _First, VUEPageDims* _Last, VUEPageDims* _Dest)
   {
-    Module1.bfa(_First, _Last, _Dest, (std.jd*) self, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
+    Module1.PageDimsUninitializedMoveRange(_First, _Last, _Dest, (std.jd*) self, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
   }
 
   internal static ulong PageDimsMaxSize(std.iz* self)
@@ -1707,15 +1708,15 @@ internal unsafe partial class Module1
         voidPtr = (void*) null;
     }
     else if (2305843009213693951UL < _Count)
-      voidPtr = (void*) Module1.avk(ulong.MaxValue);
+      voidPtr = (void*) Module1.AllocateLargeBlock(ulong.MaxValue);
     else
-      voidPtr = (void*) Module1.avk(num);
+      voidPtr = (void*) Module1.AllocateLargeBlock(num);
     return (VUEPageDims*) voidPtr;
   }
 
   internal static void DeallocatePageDims(std.jd* self, VUEPageDims* _Ptr, ulong _Count)
   {
-    Module1.auk((void*) _Ptr, _Count * 8UL);
+    Module1.DeallocateBytes((void*) _Ptr, _Count * 8UL);
   }
 
   internal static char** StringPtrConstIteratorDereference(std.lk* self)
@@ -1774,15 +1775,15 @@ internal unsafe partial class Module1
         voidPtr = (void*) null;
     }
     else if (2305843009213693951UL < _Count)
-      voidPtr = (void*) Module1.avk(ulong.MaxValue);
+      voidPtr = (void*) Module1.AllocateLargeBlock(ulong.MaxValue);
     else
-      voidPtr = (void*) Module1.avk(num);
+      voidPtr = (void*) Module1.AllocateLargeBlock(num);
     return (char**) voidPtr;
   }
 
   internal static void DeallocateStringPtrs(std.lx* self, char** _Ptr, ulong _Count)
   {
-    Module1.auk((void*) _Ptr, _Count * 8UL);
+    Module1.DeallocateBytes((void*) _Ptr, _Count * 8UL);
   }
 
   internal static std.jg* GetPageDimsValOfPair(std.jf* self)
@@ -1835,7 +1836,7 @@ internal unsafe partial class Module1
     VUEPageDims* _Dest,
     std.bg tag)
   {
-    Module1.bfa(_First, _Last, _Dest, (std.jd*) self, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
+    Module1.PageDimsUninitializedMoveRange(_First, _Last, _Dest, (std.jd*) self, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
   }
 
   internal static std.lw* GetStringPtrsValOfPair(std.lz* self)
@@ -1952,7 +1953,7 @@ internal unsafe partial class Module1
     VUEPageDims* _Dest,
     std.jd* _Al)
   {
-    return Module1.bfa(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
+    return Module1.PageDimsUninitializedMoveRange(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
   }
 
   internal static void PageDimsOrphanRange(std.iz* self, VUEPageDims* first, VUEPageDims* last)
@@ -2077,7 +2078,7 @@ internal unsafe partial class Module1
     int num;
     // Initialization is needed when the per-domain side or the native side has not been set up.
     // The native side counts only while the startup state is still 0 (uninitialized).
-    if (Module1.bfr() && !Module1.amh || Module1.bfs() && !Module1.amn && Module1.__scrt_current_native_startup_state == 0)
+    if (Module1.HasPerProcessPart() && !Module1.amh || Module1.HasNativePart() && !Module1.amn && Module1.__scrt_current_native_startup_state == 0)
       num = 1;
     else
       num = 0;
@@ -2129,7 +2130,7 @@ internal unsafe partial class Module1
   internal static void InitializeDefaultAppDomain(b.LanguageSupport* self)
   {
     Module1.SetGcRootString((mo*) self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-    Module1.bfv();
+    Module1.RunDefaultDomainCallback();
   }
 
   [SecurityCritical]
@@ -2180,7 +2181,7 @@ internal unsafe partial class Module1
     Module1.RunAppExitCallback();
     if (!flag)
       return;
-    Module1.bgm();
+    Module1.UninitializeProcess();
   }
 
   [DebuggerStepThrough]
@@ -2196,7 +2197,7 @@ internal unsafe partial class Module1
       Module1.RunAppExitCallback();
       if (!flag)
         return;
-      Module1.bgm();
+      Module1.UninitializeProcess();
     }
     catch (Exception ex)
     {
@@ -2245,7 +2246,7 @@ internal unsafe partial class Module1
         // only when it really went up.
         flag = true;
       }
-      Module1.bgj(self);
+      Module1.InitializeStages(self);
     }
     catch (Exception ex)
     {
@@ -2318,7 +2319,7 @@ internal unsafe partial class Module1
     {
       std._Fac_node* facNodePtr = Module1.aor;
       Module1.aor = (std._Fac_node*) *(long*) Module1.aor;
-      Module1.bgy(facNodePtr);
+      Module1.FacetNodeDestroy(facNodePtr);
       // Each facet node is 16 bytes, and the sized delete must match that.
       Module1.delete((void*) facNodePtr, 16UL);
     }
@@ -2327,7 +2328,7 @@ internal unsafe partial class Module1
 
   internal static void* DeleteFacetNode(std._Fac_node* self, uint flags)
   {
-    Module1.bgy(self);
+    Module1.FacetNodeDestroy(self);
     // Bit 0 of flags means "also free the storage". Without it only the destructor runs, which
     // suits objects in place or in arrays. DeleteConverterProgress and DeleteConvertHelper follow
     // the same rule with 72 bytes.
@@ -2338,7 +2339,7 @@ internal unsafe partial class Module1
 
   internal static void RegisterFacetCleanup()
   {
-    Module1._atexit_m((delegate*<void>) &Module1.bhc);
+    Module1._atexit_m((delegate*<void>) &Module1.TidyFacetsAtExit);
   }
 
   [DebuggerStepThrough]
@@ -2354,9 +2355,9 @@ internal unsafe partial class Module1
   [SecurityCritical]
   internal static void SetLockObject(object value)
   {
-    // The handle is cleared before bhg stores the new lock object.
+    // The handle is cleared before StoreLockObject stores the new lock object.
     Module1.lockHandle = (void*) 0;
-    Module1.bhg(value);
+    Module1.StoreLockObject(value);
   }
 
   [SecurityCritical]
@@ -2365,7 +2366,7 @@ internal unsafe partial class Module1
   internal static bool IsLockInitialized()
   {
     int num;
-    if ((object) Module1.bhh() == null)
+    if ((object) Module1.GetLockObject() == null)
       num = 0;
     else
       num = 1;
@@ -2390,26 +2391,26 @@ internal unsafe partial class Module1
   [SecurityCritical]
   internal static void RemoveLockReference()
   {
-    // The count is changed without the monitor held. When it reaches zero, bhi is called; the
-    // matching InitializeLock calls must stay balanced.
+    // The count is changed without the monitor held. When it reaches zero, FreeLockObject is called;
+    // the matching InitializeLock calls must stay balanced.
     Module1.lockRefCount = Module1.lockRefCount + -1;
     if (Module1.lockRefCount != 0)
       return;
-    Module1.bhi();
+    Module1.FreeLockObject();
   }
 
   [DebuggerStepThrough]
   [SecurityCritical]
   internal static void EnterLock()
   {
-    Monitor.Enter(Module1.bhh());
+    Monitor.Enter(Module1.GetLockObject());
   }
 
   [SecurityCritical]
   [DebuggerStepThrough]
   internal static void ExitLock()
   {
-    Monitor.Exit(Module1.bhh());
+    Monitor.Exit(Module1.GetLockObject());
   }
 
   [SecurityCritical]

@@ -64,7 +64,7 @@ public unsafe class MemoryTests
     Assert.Throws<OutOfMemoryException>(() => (IntPtr) Module1.AllocateWide(null, 9223372036854775808UL));
     Assert.Throws<OutOfMemoryException>(() => (IntPtr) Module1.AllocateNodes(null, 384307168202282326UL));
     Assert.Throws<OutOfMemoryException>(() => (IntPtr) Module1.AllocatePageDims(null, 2305843009213693952UL));
-    Assert.Throws<OutOfMemoryException>(() => (IntPtr) Module1.avk(ulong.MaxValue - 10UL));
+    Assert.Throws<OutOfMemoryException>(() => (IntPtr) Module1.AllocateLargeBlock(ulong.MaxValue - 10UL));
   }
 
   [Fact]
