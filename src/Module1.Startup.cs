@@ -6,14 +6,14 @@ using System.Runtime.InteropServices;
 // lists and the module lock.
 internal unsafe partial class Module1
 {
-  internal static void* aox;
-  internal static void* apb;
-  internal static ulong aoy;
-  internal static std._Fac_node* aor;
-  internal static bool amh;
-  internal static bool amn;
-  internal static bool amk;
-  internal static int ami;
+  internal static void* __onexitbegin_m;
+  internal static void* __onexitend_m;
+  internal static ulong __exit_list_size_m;
+  internal static std._Fac_node* facetNodes;
+  internal static bool perProcessInitialized;
+  internal static bool nativeInitialized;
+  internal static bool nativeStartedHere;
+  internal static int initializationCount;
   // No native DllMain runs for this module, so its reason stays "none".
   internal static uint __scrt_native_dllmain_reason = uint.MaxValue;
   internal static __scrt_native_startup_state __scrt_current_native_startup_state;
@@ -74,9 +74,9 @@ internal unsafe partial class Module1
       if (Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
       {
         Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
-        Module1.amk = true;
+        Module1.nativeStartedHere = true;
       }
-      Module1.amn = true;
+      Module1.nativeInitialized = true;
       Module1.progressNative = b.Progress.Finished;
     }
     Module1.SetGcRootString((mo*) self, "The module failed to load while setting up its process exit list.\n");
@@ -85,7 +85,7 @@ internal unsafe partial class Module1
       Module1.progressPerProcess = b.Progress.Started;
       Module1._initatexit_m();
       Module1.RegisterFacetCleanup();
-      Module1.amh = true;
+      Module1.perProcessInitialized = true;
       Module1.progressPerProcess = b.Progress.Finished;
     }
     Module1.SetGcRootString((mo*) self, "The module failed to load while setting up its app domain exit list.\n");
@@ -107,23 +107,23 @@ internal unsafe partial class Module1
   internal static int _atexit_m(delegate*<void> func)
   {
     int num = -1;
-    if (Module1.aox != (void*) null && Module1.TryEnterLock())
+    if (Module1.__onexitbegin_m != (void*) null && Module1.TryEnterLock())
     {
       try
       {
-        void** first = (void**) Module1.DecodePointer(Module1.aox);
-        void** last = (void**) Module1.DecodePointer(Module1.apb);
+        void** first = (void**) Module1.DecodePointer(Module1.__onexitbegin_m);
+        void** last = (void**) Module1.DecodePointer(Module1.__onexitend_m);
         ulong count = (ulong) (last - first);
         // A full list doubles.
-        if (count == Module1.aoy)
+        if (count == Module1.__exit_list_size_m)
         {
           first = (void**) Marshal.ReAllocHGlobal(new IntPtr((void*) first), new IntPtr((long) (count * 16UL))).ToPointer();
           last = first + count;
-          Module1.aoy = count * 2UL;
-          Module1.aox = Module1.EncodePointer((void*) first);
+          Module1.__exit_list_size_m = count * 2UL;
+          Module1.__onexitbegin_m = Module1.EncodePointer((void*) first);
         }
         *last = (void*) func;
-        Module1.apb = Module1.EncodePointer((void*) (last + 1));
+        Module1.__onexitend_m = Module1.EncodePointer((void*) (last + 1));
         num = 0;
       }
       finally
@@ -136,9 +136,9 @@ internal unsafe partial class Module1
 
   internal static void _exit_callback()
   {
-    Module1.RunExitList(Module1.aox, Module1.apb);
-    Module1.aox = (void*) null;
-    Module1.apb = (void*) null;
+    Module1.RunExitList(Module1.__onexitbegin_m, Module1.__onexitend_m);
+    Module1.__onexitbegin_m = (void*) null;
+    Module1.__onexitend_m = (void*) null;
   }
 
   internal static void _app_exit_callback()

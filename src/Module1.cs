@@ -2078,7 +2078,7 @@ internal unsafe partial class Module1
     int num;
     // Initialization is needed when the per-domain side or the native side has not been set up.
     // The native side counts only while the startup state is still 0 (uninitialized).
-    if (Module1.HasPerProcessPart() && !Module1.amh || Module1.HasNativePart() && !Module1.amn && Module1.__scrt_current_native_startup_state == 0)
+    if (Module1.HasPerProcessPart() && !Module1.perProcessInitialized || Module1.HasNativePart() && !Module1.nativeInitialized && Module1.__scrt_current_native_startup_state == 0)
       num = 1;
     else
       num = 0;
@@ -2153,14 +2153,14 @@ internal unsafe partial class Module1
     Module1._exit_callback();
     // Both flags are cleared and the native state is reset to uninitialized so that a later load
     // can run initialization again. _cexit runs only if this module started the native CRT.
-    Module1.amh = false;
-    if (Module1.amk)
+    Module1.perProcessInitialized = false;
+    if (Module1.nativeStartedHere)
     {
       Module1._cexit();
       Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.uninitialized;
-      Module1.amk = false;
+      Module1.nativeStartedHere = false;
     }
-    Module1.amn = false;
+    Module1.nativeInitialized = false;
     return 0;
   }
 
@@ -2177,7 +2177,7 @@ internal unsafe partial class Module1
     // The decrement result is read before the exit callbacks run. Only the caller that takes the
     // count to zero goes on to the process-wide teardown, so with two initializations the first
     // unload runs only the app-domain exit callbacks.
-    bool flag = Interlocked.Decrement(ref Module1.ami) == 0;
+    bool flag = Interlocked.Decrement(ref Module1.initializationCount) == 0;
     Module1.RunAppExitCallback();
     if (!flag)
       return;
@@ -2193,7 +2193,7 @@ internal unsafe partial class Module1
     {
       // Same counting rule as DomainUnload, used when initialization fails after the count was
       // already raised.
-      bool flag = Interlocked.Decrement(ref Module1.ami) == 0;
+      bool flag = Interlocked.Decrement(ref Module1.initializationCount) == 0;
       Module1.RunAppExitCallback();
       if (!flag)
         return;
@@ -2241,7 +2241,7 @@ internal unsafe partial class Module1
       }
       finally
       {
-        Interlocked.Increment(ref Module1.ami);
+        Interlocked.Increment(ref Module1.initializationCount);
         // The flag records that the count was raised, so the catch blocks undo it through Cleanup
         // only when it really went up.
         flag = true;
@@ -2313,17 +2313,17 @@ internal unsafe partial class Module1
 
   internal static void TidyFacets(std._Fac_tidy_reg_t* self)
   {
-    if (!(Module1.aor != (std._Fac_node*) null))
+    if (!(Module1.facetNodes != (std._Fac_node*) null))
       return;
     do
     {
-      std._Fac_node* facNodePtr = Module1.aor;
-      Module1.aor = (std._Fac_node*) *(long*) Module1.aor;
+      std._Fac_node* facNodePtr = Module1.facetNodes;
+      Module1.facetNodes = (std._Fac_node*) *(long*) Module1.facetNodes;
       Module1.FacetNodeDestroy(facNodePtr);
       // Each facet node is 16 bytes, and the sized delete must match that.
       Module1.delete((void*) facNodePtr, 16UL);
     }
-    while (Module1.aor != (std._Fac_node*) null);
+    while (Module1.facetNodes != (std._Fac_node*) null);
   }
 
   internal static void* DeleteFacetNode(std._Fac_node* self, uint flags)
@@ -2472,9 +2472,9 @@ internal unsafe partial class Module1
       IntPtr hglobal = Marshal.AllocHGlobal(256);
       // The start of the list is stored encoded, so it must be passed through DecodePointer before
       // anyone reads it.
-      Module1.aox = (delegate*<void>*) Module1.EncodePointer(hglobal.ToPointer());
-      Module1.apb = Module1.aox;
-      Module1.aoy = 32UL;
+      Module1.__onexitbegin_m = Module1.EncodePointer(hglobal.ToPointer());
+      Module1.__onexitend_m = Module1.__onexitbegin_m;
+      Module1.__exit_list_size_m = 32UL;
       num = 1;
     }
     return num;
@@ -2489,7 +2489,7 @@ internal unsafe partial class Module1
     if (Module1.InitializeLock() == true)
     {
       IntPtr hglobal = Marshal.AllocHGlobal(256);
-      Module1.__onexitbegin_app_domain = (delegate*<void>*) Module1.EncodePointer(hglobal.ToPointer());
+      Module1.__onexitbegin_app_domain = Module1.EncodePointer(hglobal.ToPointer());
       Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
       Module1.__exit_list_size_app_domain = 32UL;
     }

@@ -26,9 +26,9 @@ public unsafe class StartupTests
   public void LoadingTheLibraryInitializesTheModule()
   {
     Assert.True(Module1.GetInitializedFlag());
-    Assert.Equal(1, Module1.ami);
+    Assert.Equal(1, Module1.initializationCount);
     Assert.False(Module1.IsInitializationNeeded());
-    Assert.True(Module1.aox != null);
+    Assert.True(Module1.__onexitbegin_m != null);
     Assert.True(Module1.__onexitbegin_app_domain != null);
     Assert.True(Module1.IsLockInitialized());
   }
@@ -38,14 +38,14 @@ public unsafe class StartupTests
     var node = (std._Fac_node*) Module1.@new(16UL);
     *(void**) node = null;
     *((void**) node + 1) = Module1.@new(8UL);
-    Module1.aor = node;
+    Module1.facetNodes = node;
     for (int index = 0; index < 40; ++index)
       Module1._atexit_m(&Many);
     Module1._atexit_m(&First);
     Module1._atexit_m(&Second);
     Module1.ExitCallback(null);
     Module1._exit_callback();
-    AppDomain.CurrentDomain.SetData("result", string.Join(",", ran) + (Module1.aor == null ? " tidy" : ""));
+    AppDomain.CurrentDomain.SetData("result", string.Join(",", ran) + (Module1.facetNodes == null ? " tidy" : ""));
   }
 
   [Fact]
