@@ -30,7 +30,7 @@ internal unsafe partial class Module1
   {
     if (Module1.initializedFlag != 0)
       return;
-    b.LanguageSupport languageSupport;
+    CrtImplementationDetails.LanguageSupport languageSupport;
     Module1.LanguageSupportConstruct(&languageSupport);
     try
     {
@@ -62,38 +62,38 @@ internal unsafe partial class Module1
     Module1.DefaultDomainCallback((void*) null);
   }
 
-  internal static void InitializeStages(b.LanguageSupport* self)
+  internal static void InitializeStages(CrtImplementationDetails.LanguageSupport* self)
   {
     if (!AppDomain.CurrentDomain.IsDefaultAppDomain() && Module1.IsInitializationNeeded())
       Module1.InitializeDefaultAppDomain(self);
     // Each stage runs once; its message names it while it runs.
-    Module1.SetGcRootString((mo*) self, "The module failed to load while starting its C runtime.\n");
-    if (Module1.HasNativePart() && Module1.progressNative == b.Progress.NotStarted)
+    Module1.SetGcRootString((gcroot*) self, "The module failed to load while starting its C runtime.\n");
+    if (Module1.HasNativePart() && Module1.progressNative == CrtImplementationDetails.Progress.NotStarted)
     {
-      Module1.progressNative = b.Progress.Started;
+      Module1.progressNative = CrtImplementationDetails.Progress.Started;
       if (Module1.__scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized)
       {
         Module1.__scrt_current_native_startup_state = __scrt_native_startup_state.initialized;
         Module1.nativeStartedHere = true;
       }
       Module1.nativeInitialized = true;
-      Module1.progressNative = b.Progress.Finished;
+      Module1.progressNative = CrtImplementationDetails.Progress.Finished;
     }
-    Module1.SetGcRootString((mo*) self, "The module failed to load while setting up its process exit list.\n");
-    if (Module1.HasPerProcessPart() && Module1.progressPerProcess == b.Progress.NotStarted)
+    Module1.SetGcRootString((gcroot*) self, "The module failed to load while setting up its process exit list.\n");
+    if (Module1.HasPerProcessPart() && Module1.progressPerProcess == CrtImplementationDetails.Progress.NotStarted)
     {
-      Module1.progressPerProcess = b.Progress.Started;
+      Module1.progressPerProcess = CrtImplementationDetails.Progress.Started;
       Module1._initatexit_m();
       Module1.RegisterFacetCleanup();
       Module1.perProcessInitialized = true;
-      Module1.progressPerProcess = b.Progress.Finished;
+      Module1.progressPerProcess = CrtImplementationDetails.Progress.Finished;
     }
-    Module1.SetGcRootString((mo*) self, "The module failed to load while setting up its app domain exit list.\n");
-    if (Module1.progressPerAppDomain == b.Progress.NotStarted)
+    Module1.SetGcRootString((gcroot*) self, "The module failed to load while setting up its app domain exit list.\n");
+    if (Module1.progressPerAppDomain == CrtImplementationDetails.Progress.NotStarted)
     {
-      Module1.progressPerAppDomain = b.Progress.Started;
+      Module1.progressPerAppDomain = CrtImplementationDetails.Progress.Started;
       Module1._initatexit_app_domain();
-      Module1.progressPerAppDomain = b.Progress.Finished;
+      Module1.progressPerAppDomain = CrtImplementationDetails.Progress.Finished;
     }
     Module1.initializedFlag = 1;
     Module1.InitializeUninitializer(self);

@@ -14,17 +14,17 @@ internal unsafe partial class Module1
   [FixedAddressValueType]
   internal static int unloadStarted;
   [FixedAddressValueType]
-  internal static b.Progress progressVtables;
+  internal static CrtImplementationDetails.Progress progressVtables;
   [FixedAddressValueType]
-  internal static b.Progress progressNative;
+  internal static CrtImplementationDetails.Progress progressNative;
   [FixedAddressValueType]
   internal static int initializedFlag;
   [FixedAddressValueType]
   internal static bool moduleEntered;
   [FixedAddressValueType]
-  internal static b.Progress progressPerProcess;
+  internal static CrtImplementationDetails.Progress progressPerProcess;
   [FixedAddressValueType]
-  internal static b.Progress progressPerAppDomain;
+  internal static CrtImplementationDetails.Progress progressPerAppDomain;
   [FixedAddressValueType]
   internal static void* __onexitend_app_domain;
   [FixedAddressValueType]
@@ -2032,22 +2032,22 @@ internal unsafe partial class Module1
 
   internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
   {
-    throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+    throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
   }
 
   internal static void ThrowModuleLoadException(string errorMessage)
   {
-    throw new b.ModuleLoadException(errorMessage);
+    throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
   }
 
   internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
   {
-    throw new b.ModuleLoadException(errorMessage, innerException);
+    throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
   }
 
   internal static void RegisterModuleUninitializer(EventHandler handler)
   {
-    b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+    CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -2108,36 +2108,36 @@ internal unsafe partial class Module1
 
   internal static void ResetProgressPerProcess()
   {
-    Module1.progressPerProcess = default(b.Progress);
+    Module1.progressPerProcess = default(CrtImplementationDetails.Progress);
   }
 
   internal static void ResetProgressVtables()
   {
-    Module1.progressVtables = default(b.Progress);
+    Module1.progressVtables = default(CrtImplementationDetails.Progress);
   }
 
   internal static void ResetProgressPerAppDomain()
   {
-    Module1.progressPerAppDomain = default(b.Progress);
+    Module1.progressPerAppDomain = default(CrtImplementationDetails.Progress);
   }
 
   internal static void ResetProgressNative()
   {
-    Module1.progressNative = default(b.Progress);
+    Module1.progressNative = default(CrtImplementationDetails.Progress);
   }
 
   [SecuritySafeCritical]
-  internal static void InitializeDefaultAppDomain(b.LanguageSupport* self)
+  internal static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* self)
   {
-    Module1.SetGcRootString((mo*) self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+    Module1.SetGcRootString((gcroot*) self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
     Module1.RunDefaultDomainCallback();
   }
 
   [SecurityCritical]
   [DebuggerStepThrough]
-  internal static void InitializeUninitializer(b.LanguageSupport* self)
+  internal static void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* self)
   {
-    Module1.SetGcRootString((mo*) self, "The C++ module failed to load during registration for the unload events.\n");
+    Module1.SetGcRootString((gcroot*) self, "The C++ module failed to load during registration for the unload events.\n");
     Module1.RegisterModuleUninitializer(new EventHandler(Module1.DomainUnload));
   }
 
@@ -2187,7 +2187,7 @@ internal unsafe partial class Module1
   [DebuggerStepThrough]
   [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
   [SecurityCritical]
-  internal static void Cleanup(b.LanguageSupport* self, Exception innerException)
+  internal static void Cleanup(CrtImplementationDetails.LanguageSupport* self, Exception innerException)
   {
     try
     {
@@ -2210,28 +2210,28 @@ internal unsafe partial class Module1
   }
 
   [SecurityCritical]
-  internal static b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* self)
+  internal static CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* self)
   {
-    Module1.AllocateGcRoot((mo*) self);
+    Module1.AllocateGcRoot((gcroot*) self);
     return self;
   }
 
   [SecurityCritical]
-  internal static void LanguageSupportDestroy(b.LanguageSupport* self)
+  internal static void LanguageSupportDestroy(CrtImplementationDetails.LanguageSupport* self)
   {
-    Module1.FreeGcRoot((mo*) self);
+    Module1.FreeGcRoot((gcroot*) self);
   }
 
   [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
   [SecurityCritical]
   [DebuggerStepThrough]
-  internal static void LanguageSupportInitialize(b.LanguageSupport* self)
+  internal static void LanguageSupportInitialize(CrtImplementationDetails.LanguageSupport* self)
   {
     bool flag = false;
     RuntimeHelpers.PrepareConstrainedRegions();
     try
     {
-      Module1.SetGcRootString((mo*) self, "The C++ module failed to load.\n");
+      Module1.SetGcRootString((gcroot*) self, "The C++ module failed to load.\n");
       // The increment sits in an empty try with the work in the finally. Inside a constrained
       // region a finally cannot be cut short by a thread abort, so the count and the flag always
       // change together.
@@ -2256,18 +2256,18 @@ internal unsafe partial class Module1
         Module1.Cleanup(self, ex);
       // The message is the one set by the last SetGcRootString call, so it names the stage that
       // failed, e.g. default appdomain or unload registration.
-      Module1.ThrowModuleLoadException(Module1.GetGcRootString((mo*) self), ex);
+      Module1.ThrowModuleLoadException(Module1.GetGcRootString((gcroot*) self), ex);
     }
     catch
     {
       if (flag)
         Module1.Cleanup(self, (Exception) null);
-      Module1.ThrowModuleLoadException(Module1.GetGcRootString((mo*) self), (Exception) null);
+      Module1.ThrowModuleLoadException(Module1.GetGcRootString((gcroot*) self), (Exception) null);
     }
   }
 
   [SecuritySafeCritical]
-  internal static string GetGcRootString(mo* self)
+  internal static string GetGcRootString(gcroot* self)
   {
     // The slot must hold a live handle from AllocateGcRoot. After FreeGcRoot it is 0 and cannot be
     // turned back into a handle.
@@ -2276,7 +2276,7 @@ internal unsafe partial class Module1
 
   [DebuggerStepThrough]
   [SecurityCritical]
-  internal static mo* SetGcRootString(mo* self, string text)
+  internal static gcroot* SetGcRootString(gcroot* self, string text)
   {
     GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) self);
     gcHandle.Target = (object) text;
@@ -2285,7 +2285,7 @@ internal unsafe partial class Module1
 
   [DebuggerStepThrough]
   [SecurityCritical]
-  internal static void FreeGcRoot(mo* self)
+  internal static void FreeGcRoot(gcroot* self)
   {
     GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) self);
     gcHandle.Free();
@@ -2294,7 +2294,7 @@ internal unsafe partial class Module1
 
   [DebuggerStepThrough]
   [SecuritySafeCritical]
-  internal static mo* AllocateGcRoot(mo* self)
+  internal static gcroot* AllocateGcRoot(gcroot* self)
   {
     *(long*) self = (long) (IntPtr) GCHandle.Alloc((object) null);
     return self;
@@ -2499,7 +2499,7 @@ internal unsafe partial class Module1
   [DebuggerStepThrough]
   internal static ModuleHandle GetThisModuleHandle()
   {
-    return typeof (b.ThisModule).Module.ModuleHandle;
+    return typeof (CrtImplementationDetails.ThisModule).Module.ModuleHandle;
   }
 
   [SecurityCritical]

@@ -74,13 +74,13 @@ namespace std
   internal struct lz { }
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
   internal enum Progress { NotStarted, Started, Finished }
 
   internal struct LanguageSupport
   {
-    internal mo message;
+    internal gcroot message;
   }
 
   internal class ModuleLoadException : Exception
@@ -120,9 +120,9 @@ namespace System.Runtime.CompilerServices
   internal sealed class ModuleInitializerAttribute : Attribute { }
 }
 
-// gcroot: a GCHandle in 8 bytes.
+// A GCHandle in 8 bytes.
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct mo { }
+internal struct gcroot { }
 
 internal struct VUEPageDims
 {
