@@ -1366,10 +1366,10 @@ internal unsafe partial class Module1
         // Target 1 selects PDF export; every other value prints to the output file, and the result
         // reports 0 for that case. When the document fails to open, nothing is written and 0 is
         // returned.
-        if (Target == (eFileTypes) 1)
+        if (Target == eFileTypes.PDF)
         {
           ((Microsoft.Office.Interop.Publisher._Document) document).ExportAsFixedFormat(Microsoft.Office.Interop.Publisher.PbFixedFormatType.pbFixedFormatTypePDF, OutputFile, Microsoft.Office.Interop.Publisher.PbFixedFormatIntent.pbIntentStandard, true, 600, 700, 300, 301, 1, count, 1, false, default(Microsoft.Office.Interop.Publisher.PbPrintStyle), true, true, false, Missing);
-          result = (eFileTypes) 1;
+          result = eFileTypes.PDF;
         }
         else
         {
@@ -1404,95 +1404,94 @@ internal unsafe partial class Module1
     global::Microsoft.Office.Interop.Word.WdPaperSize paperSize)
   {
     // Word sizes that are not listed map to 0. Callers must treat 0 as "no known page size".
-    eWinPageSizes eWinPageSizes = (eWinPageSizes) 0;
     switch (paperSize)
     {
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaper10x14:
-        return (eWinPageSizes) 12;
+        return eWinPageSizes.Paper10x14;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaper11x17:
-        return (eWinPageSizes) 13;
+        return eWinPageSizes.Paper11x17;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperLetter:
-        return (eWinPageSizes) 51;
+        return eWinPageSizes.Letter;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperLetterSmall:
-        return (eWinPageSizes) 46;
+        return eWinPageSizes.LetterSmall;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperLegal:
-        return (eWinPageSizes) 45;
+        return eWinPageSizes.Legal;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperExecutive:
-        return (eWinPageSizes) 39;
+        return eWinPageSizes.Executive;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperA3:
-        return (eWinPageSizes) 2;
+        return eWinPageSizes.A3;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperA4:
-        return (eWinPageSizes) 3;
+        return eWinPageSizes.A4;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperA4Small:
-        return (eWinPageSizes) 14;
+        return eWinPageSizes.A4Small;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperA5:
-        return (eWinPageSizes) 15;
+        return eWinPageSizes.A5;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperB4:
-        return (eWinPageSizes) 16;
+        return eWinPageSizes.B4;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperB5:
-        return (eWinPageSizes) 17;
+        return eWinPageSizes.B5;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperCSheet:
-        return (eWinPageSizes) 18;
+        return eWinPageSizes.CSheet;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperDSheet:
-        return (eWinPageSizes) 20;
+        return eWinPageSizes.DSheet;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperESheet:
-        return (eWinPageSizes) 38;
+        return eWinPageSizes.ESheet;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperFanfoldLegalGerman:
-        return (eWinPageSizes) 40;
+        return eWinPageSizes.FanfoldLegalGerman;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperFanfoldStdGerman:
-        return (eWinPageSizes) 41;
+        return eWinPageSizes.FanfoldStdGerman;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperFanfoldUS:
-        return (eWinPageSizes) 42;
+        return eWinPageSizes.FanfoldUS;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperFolio:
-        return (eWinPageSizes) 43;
+        return eWinPageSizes.Folio;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperLedger:
-        return (eWinPageSizes) 44;
+        return eWinPageSizes.Ledger;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperNote:
-        return (eWinPageSizes) 47;
+        return eWinPageSizes.Note;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperQuarto:
-        return (eWinPageSizes) 48;
+        return eWinPageSizes.Quarto;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperStatement:
-        return (eWinPageSizes) 49;
+        return eWinPageSizes.Statement;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperTabloid:
-        return (eWinPageSizes) 50;
+        return eWinPageSizes.Tabloid;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelope9:
-        return (eWinPageSizes) 25;
+        return eWinPageSizes.Envelope9;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelope10:
-        return (eWinPageSizes) 21;
+        return eWinPageSizes.Envelope10;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelope11:
-        return (eWinPageSizes) 22;
+        return eWinPageSizes.Envelope11;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelope12:
-        return (eWinPageSizes) 23;
+        return eWinPageSizes.Envelope12;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelope14:
-        return (eWinPageSizes) 24;
+        return eWinPageSizes.Envelope14;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeB4:
-        return (eWinPageSizes) 26;
+        return eWinPageSizes.EnvelopeB4;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeB5:
-        return (eWinPageSizes) 27;
+        return eWinPageSizes.EnvelopeB5;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeB6:
-        return (eWinPageSizes) 28;
+        return eWinPageSizes.EnvelopeB6;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeC3:
-        return (eWinPageSizes) 29;
+        return eWinPageSizes.EnvelopeC3;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeC4:
-        return (eWinPageSizes) 30;
+        return eWinPageSizes.EnvelopeC4;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeC5:
-        return (eWinPageSizes) 31;
+        return eWinPageSizes.EnvelopeC5;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeC6:
-        return (eWinPageSizes) 32;
+        return eWinPageSizes.EnvelopeC6;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeC65:
-        return (eWinPageSizes) 33;
+        return eWinPageSizes.EnvelopeC65;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeDL:
-        return (eWinPageSizes) 34;
+        return eWinPageSizes.EnvelopeDL;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeItaly:
-        return (eWinPageSizes) 35;
+        return eWinPageSizes.EnvelopeItaly;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopeMonarch:
-        return (eWinPageSizes) 36;
+        return eWinPageSizes.EnvelopeMonarch;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperEnvelopePersonal:
-        return (eWinPageSizes) 37;
+        return eWinPageSizes.EnvelopePersonal;
       case global::Microsoft.Office.Interop.Word.WdPaperSize.wdPaperCustom:
-        return (eWinPageSizes) 19;
+        return eWinPageSizes.Custom;
     }
-    return eWinPageSizes;
+    return eWinPageSizes.None;
   }
 
   internal static void GetSlideSize(PpSlideSizeType slideSize, float* width, float* height)
