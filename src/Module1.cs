@@ -1355,29 +1355,28 @@ internal unsafe partial class Module1
         document = ((Microsoft.Office.Interop.Publisher._Application) applicationClass).Open(inputPath, true, false, Microsoft.Office.Interop.Publisher.PbSaveOptions.pbDoNotSaveChanges);
       if (document != null)
       {
-        string OutputFile = outputPath;
         int count = ((Microsoft.Office.Interop.Publisher._Document) document).Pages.Count;
-        string name = ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter;
-        // The Fiery printer is switched in only for the conversion. Line 1327 puts the previous
-        // printer back, but only when both names were known.
-        string ACivePrinter = Module1.FindVuePrinter();
-        if (ACivePrinter != (string) null)
-          ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = ACivePrinter;
+        string previousPrinter = ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter;
+        // The Fiery printer is switched in only for the conversion. The previous printer is put
+        // back after it, but only when both names were known.
+        string vuePrinter = Module1.FindVuePrinter();
+        if (vuePrinter != (string) null)
+          ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = vuePrinter;
         // Target 1 selects PDF export; every other value prints to the output file, and the result
         // reports 0 for that case. When the document fails to open, nothing is written and 0 is
         // returned.
         if (Target == eFileTypes.PDF)
         {
-          ((Microsoft.Office.Interop.Publisher._Document) document).ExportAsFixedFormat(Microsoft.Office.Interop.Publisher.PbFixedFormatType.pbFixedFormatTypePDF, OutputFile, Microsoft.Office.Interop.Publisher.PbFixedFormatIntent.pbIntentStandard, true, 600, 700, 300, 301, 1, count, 1, false, default(Microsoft.Office.Interop.Publisher.PbPrintStyle), true, true, false, Missing);
+          ((Microsoft.Office.Interop.Publisher._Document) document).ExportAsFixedFormat(Microsoft.Office.Interop.Publisher.PbFixedFormatType.pbFixedFormatTypePDF, outputPath, Microsoft.Office.Interop.Publisher.PbFixedFormatIntent.pbIntentStandard, true, 600, 700, 300, 301, 1, count, 1, false, default(Microsoft.Office.Interop.Publisher.PbPrintStyle), true, true, false, Missing);
           result = eFileTypes.PDF;
         }
         else
         {
-          ((Microsoft.Office.Interop.Publisher._Document) document).PrintOut(1, count, OutputFile, 1, false);
+          ((Microsoft.Office.Interop.Publisher._Document) document).PrintOut(1, count, outputPath, 1, false);
           result = 0;
         }
-        if (ACivePrinter != (string) null && name != (string) null)
-          ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = name;
+        if (vuePrinter != (string) null && previousPrinter != (string) null)
+          ((Microsoft.Office.Interop.Publisher._Document) document).ActivePrinter = previousPrinter;
       }
     }
     finally
