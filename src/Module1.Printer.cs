@@ -32,7 +32,7 @@ internal unsafe partial class Module1
     bool flag = Module1.EnumFormsW(*(void**) self, 1U, forms, needed, &needed, &count) != 0;
     // A FORM_INFO_1W is 40 bytes: flags, name, then the size in thousandths of a millimetre.
     for (uint index = 0; flag && index < count; ++index)
-      Module1.PageDimsPushBack((std.iz*) ((byte*) self + 8), (VUEPageDims*) (forms + index * 40U + 16));
+      Module1.PageDimsPushBack((std.PageDimsVector*) ((byte*) self + 8), (VUEPageDims*) (forms + index * 40U + 16));
     Module1.delete((void*) forms);
     return flag;
   }
@@ -69,8 +69,8 @@ internal unsafe partial class Module1
       Module1.delete((void*) name);
       return false;
     }
-    Module1.PageDimsPushBack((std.iz*) ((byte*) self + 8), &vuePageDims);
-    Module1.StringPtrsPushBack((std.lu*) ((byte*) self + 32), &name);
+    Module1.PageDimsPushBack((std.PageDimsVector*) ((byte*) self + 8), &vuePageDims);
+    Module1.StringPtrsPushBack((std.StringPtrsVector*) ((byte*) self + 32), &name);
     return true;
   }
 
@@ -82,27 +82,27 @@ internal unsafe partial class Module1
       Module1.DeleteFormW(*(void**) self, *name);
       Module1.delete((void*) *name);
     }
-    Module1.StringPtrsDestroy((std.lu*) ((byte*) self + 32));
-    Module1.PageDimsDestroy((std.iz*) ((byte*) self + 8));
+    Module1.StringPtrsDestroy((std.StringPtrsVector*) ((byte*) self + 32));
+    Module1.PageDimsDestroy((std.PageDimsVector*) ((byte*) self + 8));
     Module1.ClosePrinterHandle(self);
   }
 
-  internal static void PageDimsEmplaceBack(std.iz* self, VUEPageDims* _Val)
+  internal static void PageDimsEmplaceBack(std.PageDimsVector* self, VUEPageDims* _Val)
   {
     Module1.VectorPushBack((long*) self, *(long*) _Val);
   }
 
-  internal static void PageDimsTidy(std.iz* self)
+  internal static void PageDimsTidy(std.PageDimsVector* self)
   {
     Module1.VectorDestroy((long*) self);
   }
 
-  internal static void StringPtrsEmplaceBack(std.lu* self, char** _Val)
+  internal static void StringPtrsEmplaceBack(std.StringPtrsVector* self, char** _Val)
   {
     Module1.VectorPushBack((long*) self, *(long*) _Val);
   }
 
-  internal static void StringPtrsTidy(std.lu* self)
+  internal static void StringPtrsTidy(std.StringPtrsVector* self)
   {
     Module1.VectorDestroy((long*) self);
   }

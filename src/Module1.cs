@@ -1597,66 +1597,66 @@ internal unsafe partial class Module1
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool PageDimsIteratorNotEqual(std.lr* self, std.lr* _Right)
+  internal static bool PageDimsIteratorNotEqual(std.PageDimsConstIterator* self, std.PageDimsConstIterator* _Right)
   {
     return *(long*) self != *(long*) _Right;
   }
 
-  internal static VUEPageDims* PageDimsIteratorDereference(std.lr* self)
+  internal static VUEPageDims* PageDimsIteratorDereference(std.PageDimsConstIterator* self)
   {
     return *(VUEPageDims**) self;
   }
 
-  internal static std.ls* PageDimsBegin(std.iz* self, std.ls* result)
+  internal static std.PageDimsIterator* PageDimsBegin(std.PageDimsVector* self, std.PageDimsIterator* result)
   {
     *(long*) result = *(long*) self;
     return result;
   }
 
-  internal static void PageDimsPushBack(std.iz* self, VUEPageDims* _Val)
+  internal static void PageDimsPushBack(std.PageDimsVector* self, VUEPageDims* _Val)
   {
     Module1.PageDimsEmplaceBack(self, _Val);
   }
 
-  internal static void PageDimsDestroy(std.iz* self)
+  internal static void PageDimsDestroy(std.PageDimsVector* self)
   {
     Module1.PageDimsTidy(self);
   }
 
-  internal static char** StringPtrIteratorDereference(std.lt* self)
+  internal static char** StringPtrIteratorDereference(std.StringPtrIterator* self)
   {
     return *(char***) self;
   }
 
-  internal static std.lt* StringPtrsBegin(std.lu* self, std.lt* result)
+  internal static std.StringPtrIterator* StringPtrsBegin(std.StringPtrsVector* self, std.StringPtrIterator* result)
   {
     *(long*) result = *(long*) self;
     return result;
   }
 
-  internal static void StringPtrsPushBack(std.lu* self, char** _Val)
+  internal static void StringPtrsPushBack(std.StringPtrsVector* self, char** _Val)
   {
     Module1.StringPtrsEmplaceBack(self, _Val);
   }
 
-  internal static void StringPtrsDestroy(std.lu* self)
+  internal static void StringPtrsDestroy(std.StringPtrsVector* self)
   {
     Module1.StringPtrsTidy(self);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool PageDimsIteratorEqual(std.lr* self, std.lr* _Right)
+  internal static bool PageDimsIteratorEqual(std.PageDimsConstIterator* self, std.PageDimsConstIterator* _Right)
   {
     return *(long*) self == *(long*) _Right;
   }
 
-  internal static std.lr* PageDimsIteratorIncrement(std.lr* self)
+  internal static std.PageDimsConstIterator* PageDimsIteratorIncrement(std.PageDimsConstIterator* self)
   {
     *(long*) self += 8L;
     return self;
   }
 
-  internal static std.ls* PageDimsIteratorConstruct(std.ls* self, VUEPageDims* _Parg, std._Container_base0* _Pvector)
+  internal static std.PageDimsIterator* PageDimsIteratorConstruct(std.PageDimsIterator* self, VUEPageDims* _Parg, std._Container_base0* _Pvector)
   {
     *(long*) self = (long) _Parg;
     return self;
@@ -1682,12 +1682,12 @@ internal unsafe partial class Module1
     return (std.jd*) self;
   }
 
-  internal static void PageDimsUninitializedMove(std.iz* self, VUEPageDims* _First, VUEPageDims* _Last, VUEPageDims* _Dest)
+  internal static void PageDimsUninitializedMove(std.PageDimsVector* self, VUEPageDims* _First, VUEPageDims* _Last, VUEPageDims* _Dest)
   {
     Module1.PageDimsUninitializedMoveRange(_First, _Last, _Dest, (std.jd*) self, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
   }
 
-  internal static ulong PageDimsMaxSize(std.iz* self)
+  internal static ulong PageDimsMaxSize(std.PageDimsVector* self)
   {
     return 2305843009213693951;
   }
@@ -1717,12 +1717,12 @@ internal unsafe partial class Module1
     Module1.DeallocateBytes((void*) _Ptr, _Count * 8UL);
   }
 
-  internal static char** StringPtrConstIteratorDereference(std.lk* self)
+  internal static char** StringPtrConstIteratorDereference(std.StringPtrConstIterator* self)
   {
     return *(char***) self;
   }
 
-  internal static std.lt* StringPtrIteratorConstruct(std.lt* self, char** _Parg, std._Container_base0* _Pvector)
+  internal static std.StringPtrIterator* StringPtrIteratorConstruct(std.StringPtrIterator* self, char** _Parg, std._Container_base0* _Pvector)
   {
     *(long*) self = (long) _Parg;
     return self;
@@ -1752,11 +1752,11 @@ internal unsafe partial class Module1
   {
   }
 
-  internal static void StringPtrsDestroyRange(std.lu* self, char** _First, char** _Last)
+  internal static void StringPtrsDestroyRange(std.StringPtrsVector* self, char** _First, char** _Last)
   {
   }
 
-  internal static ulong StringPtrsMaxSize(std.lu* self)
+  internal static ulong StringPtrsMaxSize(std.StringPtrsVector* self)
   {
     return 2305843009213693951;
   }
@@ -1794,11 +1794,11 @@ internal unsafe partial class Module1
     return (std.jd*) self;
   }
 
-  internal static void PageDimsIteratorCompat(std.lr* self, std.lr* other)
+  internal static void PageDimsIteratorCompat(std.PageDimsConstIterator* self, std.PageDimsConstIterator* other)
   {
   }
 
-  internal static std.lr* PageDimsConstIteratorConstruct(std.lr* self, VUEPageDims* _Parg, std._Container_base0* _Pvector)
+  internal static std.PageDimsConstIterator* PageDimsConstIteratorConstruct(std.PageDimsConstIterator* self, VUEPageDims* _Parg, std._Container_base0* _Pvector)
   {
     *(long*) self = (long) _Parg;
     return self;
@@ -1823,12 +1823,12 @@ internal unsafe partial class Module1
   {
   }
 
-  internal static void PageDimsDestroyRange(std.iz* self, VUEPageDims* _First, VUEPageDims* _Last)
+  internal static void PageDimsDestroyRange(std.PageDimsVector* self, VUEPageDims* _First, VUEPageDims* _Last)
   {
   }
 
   internal static void PageDimsUninitializedMoveTagged(
-    std.iz* self,
+    std.PageDimsVector* self,
     VUEPageDims* _First,
     VUEPageDims* _Last,
     VUEPageDims* _Dest,
@@ -1847,7 +1847,7 @@ internal unsafe partial class Module1
     return (std.lx*) self;
   }
 
-  internal static std.lk* StringPtrConstIteratorConstruct(std.lk* self, char** _Parg, std._Container_base0* _Pvector)
+  internal static std.StringPtrConstIterator* StringPtrConstIteratorConstruct(std.StringPtrConstIterator* self, char** _Parg, std._Container_base0* _Pvector)
   {
     *(long*) self = (long) _Parg;
     return self;
@@ -1954,11 +1954,11 @@ internal unsafe partial class Module1
     return Module1.PageDimsUninitializedMoveRange(_First, _Last, _Dest, _Al, default(std._General_ptr_iterator_tag), default(std._Unused_parameter));
   }
 
-  internal static void PageDimsOrphanRange(std.iz* self, VUEPageDims* first, VUEPageDims* last)
+  internal static void PageDimsOrphanRange(std.PageDimsVector* self, VUEPageDims* first, VUEPageDims* last)
   {
   }
 
-  internal static void StringPtrsOrphanRange(std.lu* self, char** first, char** last)
+  internal static void StringPtrsOrphanRange(std.StringPtrsVector* self, char** first, char** last)
   {
   }
 

@@ -48,26 +48,26 @@ namespace std
   internal struct ios_base { }
   // vector<VUEPageDims>: first, last, end of storage.
   [StructLayout(LayoutKind.Sequential, Size = 24)]
-  internal struct iz { }
+  internal struct PageDimsVector { }
   internal struct jb { }
   internal struct jc { }
   internal struct jd { }
   internal struct je { }
   internal struct jf { }
   internal struct jg { }
-  internal struct lk { }
+  internal struct StringPtrConstIterator { }
   internal struct locale
   {
     internal struct _Locimp { }
     internal struct facet { }
     internal struct id { }
   }
-  internal struct lr { }
-  internal struct ls { }
-  internal struct lt { }
+  internal struct PageDimsConstIterator { }
+  internal struct PageDimsIterator { }
+  internal struct StringPtrIterator { }
   // vector<wchar_t*>: first, last, end of storage.
   [StructLayout(LayoutKind.Sequential, Size = 24)]
-  internal struct lu { }
+  internal struct StringPtrsVector { }
   internal struct lv { }
   internal struct lw { }
   internal struct lx { }

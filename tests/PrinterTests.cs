@@ -82,8 +82,8 @@ public unsafe class PrinterTests
   [Fact]
   public void VectorsKeepEveryElementAsTheyGrow()
   {
-    std.iz pageDims = default;
-    std.lu names = default;
+    std.PageDimsVector pageDims = default;
+    std.StringPtrsVector names = default;
     char* text = stackalloc char[1000];
     for (int index = 0; index < 1000; ++index)
     {
