@@ -639,7 +639,7 @@ internal unsafe partial class Module1
   {
   }
 
-  internal static std.em* ListBegin(std.dc* self, std.em* result)
+  internal static std.ListIterator* ListBegin(std.List* self, std.ListIterator* result)
   {
     *(long*) result = *(long*) self;
     return result;
@@ -723,7 +723,7 @@ internal unsafe partial class Module1
     DeallocateBytes((void*) _Ptr, _Count);
   }
 
-  internal static std.em* ListIteratorConstruct(std.em* self, std.eu* _Pnode, std.ev* _Plist)
+  internal static std.ListIterator* ListIteratorConstruct(std.ListIterator* self, std.eu* _Pnode, std.ev* _Plist)
   {
     *(long*) self = (long) _Pnode;
     return self;
@@ -795,7 +795,7 @@ internal unsafe partial class Module1
     return (char*) memmove((void*) _First1, (void*) _First2, _Count * 2UL);
   }
 
-  internal static std.bd* ListConstIteratorConstruct(std.bd* self, std.eu* _Pnode, std.ev* _Plist)
+  internal static std.ListConstIterator* ListConstIteratorConstruct(std.ListConstIterator* self, std.eu* _Pnode, std.ev* _Plist)
   {
     *(long*) self = (long) _Pnode;
     return self;
@@ -909,7 +909,7 @@ internal unsafe partial class Module1
     return self;
   }
 
-  internal static ulong ListMaxSize(std.dc* self)
+  internal static ulong ListMaxSize(std.List* self)
   {
     return 384307168202282325UL;
   }
@@ -1186,23 +1186,23 @@ internal unsafe partial class Module1
     return flag;
   }
 
-  internal static sbyte* GetStringIteratorPointer(std.jc* self)
+  internal static sbyte* GetStringIteratorPointer(std.StringIterator* self)
   {
     return *(sbyte**) self;
   }
 
-  internal static sbyte* GetStringConstIteratorPointer(std.je* self)
+  internal static sbyte* GetStringConstIteratorPointer(std.StringConstIterator* self)
   {
     return *(sbyte**) self;
   }
 
-  internal static std.jc* StringIteratorConstruct(std.jc* self, sbyte* _Parg, std._Container_base0* _Pstring)
+  internal static std.StringIterator* StringIteratorConstruct(std.StringIterator* self, sbyte* _Parg, std._Container_base0* _Pstring)
   {
     *(long*) self = (long) _Parg;
     return self;
   }
 
-  internal static std.je* StringConstIteratorConstruct(std.je* self, sbyte* _Parg, std._Container_base0* _Pstring)
+  internal static std.StringConstIterator* StringConstIteratorConstruct(std.StringConstIterator* self, sbyte* _Parg, std._Container_base0* _Pstring)
   {
     *(long*) self = (long) _Parg;
     return self;

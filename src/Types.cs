@@ -18,12 +18,12 @@ namespace std
   internal struct _Really_trivial_ptr_iterator_tag { }
   internal struct _Trivially_copyable_ptr_iterator_tag { }
   internal struct _Unused_parameter { }
-  internal struct bd { }
+  internal struct ListConstIterator { }
   internal struct bg { }
   internal struct codecvt_base { }
   internal struct cs { }
   internal struct db { }
-  internal struct dc { }
+  internal struct List { }
   internal struct dk { }
   internal struct dx { }
   internal struct dy { }
@@ -34,7 +34,7 @@ namespace std
   internal struct eh { }
   internal struct ek { internal struct _Bxty { } }
   internal struct el { internal struct _Bxty { } }
-  internal struct em { }
+  internal struct ListIterator { }
   internal struct er { }
   internal struct et { }
   internal struct eu { }
@@ -50,9 +50,9 @@ namespace std
   [StructLayout(LayoutKind.Sequential, Size = 24)]
   internal struct PageDimsVector { }
   internal struct jb { }
-  internal struct jc { }
+  internal struct StringIterator { }
   internal struct jd { }
-  internal struct je { }
+  internal struct StringConstIterator { }
   internal struct jf { }
   internal struct jg { }
   internal struct StringPtrConstIterator { }
